@@ -1160,6 +1160,17 @@ namespace DRADAVAN.FLDIGI
             XmlQuery = new XmlDocument();
             XmlRpcAppendDeclaration(XmlQuery);
             XmlRpcAppendMethodCall(XmlQuery, theFunction);
+
+            XmlNode E_Node_Array = XmlQuery.CreateElement("array");
+            XmlNode E_Node_Data = XmlQuery.CreateElement("data");
+            E_Node_Array.AppendChild(E_Node_Data);
+            foreach (string item in theArgument)
+            {
+                XmlNode E_Node_Value = XmlQuery.CreateElement("value");
+                E_Node_Data.AppendChild(E_Node_Value);
+                E_Node_Value.AppendChild(XmlQuery.CreateElement("string")).InnerText = item;
+            }
+            XmlRpcAppendParamValue(XmlQuery, E_Node_Array);
             
             XmlResponse = XmlRpcQueryServer(XmlQuery);
             if (m_ErrorCategory == FLDIGI_ErrorCategory.OK)
