@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 using System.Net;	// Network access
@@ -306,7 +307,7 @@ namespace DRADAVAN.FLDIGI
                 else
                 {
                     D_NodeList = theXmlResponse.SelectNodes("/methodResponse/fault/value/struct/member");
-                    if (D_NodeList != null)
+                    if (D_NodeList.Count > 0)
                     {
                         // Members can appear in any order; only faultCode and faultString are
                         // read, and other names are ignored.
@@ -876,9 +877,7 @@ namespace DRADAVAN.FLDIGI
 
             try
             {
-                // Parsing uses the current culture, so the decimal separator the server sends must
-                // match it.
-                result = Convert.ToDouble(RawResponse);
+                result = Convert.ToDouble(RawResponse, CultureInfo.InvariantCulture);
             }
             catch
             {
@@ -1089,9 +1088,9 @@ namespace DRADAVAN.FLDIGI
             
             m_ErrorCategory = FLDIGI_ErrorCategory.OK;
 
-            // Int32 formats as plain digits with an optional leading '-', so the text is a valid
-            // XML-RPC int.
-            EncodedArgument = string.Format("{0}", theArgument);
+            // In the invariant culture Int32 formats as plain digits with an optional leading '-',
+            // so the text is a valid XML-RPC int.
+            EncodedArgument = string.Format(CultureInfo.InvariantCulture, "{0}", theArgument);
 
             XmlQuery = new XmlDocument();
             XmlRpcAppendDeclaration(XmlQuery);
@@ -1229,7 +1228,7 @@ namespace DRADAVAN.FLDIGI
 
             m_ErrorCategory = FLDIGI_ErrorCategory.OK;
 
-            EncodedArgument = string.Format("{0}", theArgument);
+            EncodedArgument = string.Format(CultureInfo.InvariantCulture, "{0}", theArgument);
 
             XmlQuery = new XmlDocument();
             XmlRpcAppendDeclaration(XmlQuery);
@@ -1298,7 +1297,7 @@ namespace DRADAVAN.FLDIGI
             
             m_ErrorCategory = FLDIGI_ErrorCategory.OK;
 
-            EncodedArgument = string.Format("{0}", theArgument);
+            EncodedArgument = string.Format(CultureInfo.InvariantCulture, "{0}", theArgument);
 
             XmlQuery = new XmlDocument();
             XmlRpcAppendDeclaration(XmlQuery);
@@ -1392,9 +1391,7 @@ namespace DRADAVAN.FLDIGI
             
             m_ErrorCategory = FLDIGI_ErrorCategory.OK;
 
-            // The number is formatted with the current culture, so a culture that uses ',' as the
-            // decimal separator sends text such as "14,07" in the double element.
-            EncodedArgument = string.Format("{0}", theArgument);
+            EncodedArgument = string.Format(CultureInfo.InvariantCulture, "{0}", theArgument);
 
             XmlQuery = new XmlDocument();
             XmlRpcAppendDeclaration(XmlQuery);
@@ -1413,7 +1410,7 @@ namespace DRADAVAN.FLDIGI
 
             try
             {
-                result = Convert.ToDouble(RawResponse);
+                result = Convert.ToDouble(RawResponse, CultureInfo.InvariantCulture);
             }
             catch
             {
@@ -1470,8 +1467,8 @@ namespace DRADAVAN.FLDIGI
             XmlDocument XmlQuery;
             XmlDocument XmlResponse;
 
-            EncodedArgument1 = string.Format("{0}", theArgument1);
-            EncodedArgument2 = string.Format("{0}", theArgument2);
+            EncodedArgument1 = string.Format(CultureInfo.InvariantCulture, "{0}", theArgument1);
+            EncodedArgument2 = string.Format(CultureInfo.InvariantCulture, "{0}", theArgument2);
 
             m_ErrorCategory = FLDIGI_ErrorCategory.OK;
 
@@ -1637,6 +1634,11 @@ namespace DRADAVAN.FLDIGI
 		    string result;
 
             XmlResponse = XmlRpc_V_n("fldigi.version_struct");
+            if (m_ErrorCategory == FLDIGI_ErrorCategory.OK)
+            {
+                // A fault response sets XML_RPC_ServerError.
+                XmlRpcGetResponseValue(XmlResponse);
+            }
             if (m_ErrorCategory == FLDIGI_ErrorCategory.OK)
             {
                 C_Node = XmlResponse.SelectSingleNode("/methodResponse/params/param/value");

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Xml;
@@ -19,9 +20,13 @@ namespace DRADAVAN.FLDIGI.Tests
 
         readonly FLDIGI m_Fldigi = new FLDIGI();
         readonly string m_TempDir = Directory.CreateTempSubdirectory().FullName;
+        readonly CultureInfo m_Culture = CultureInfo.CurrentCulture;
 
         public void Dispose()
-        { Directory.Delete(m_TempDir, true); }
+        {
+            CultureInfo.CurrentCulture = m_Culture;
+            Directory.Delete(m_TempDir, true);
+        }
 
         T Ok<T>(T theValue)
         {
@@ -78,6 +83,12 @@ namespace DRADAVAN.FLDIGI.Tests
             m_Fldigi.Main_Set_Squelch_Level(40.0);
             Assert.Equal(40.0, Poll(m_Fldigi.Main_Get_Squelch_Level, l => l == 40.0));
             Assert.True(Ok(m_Fldigi.Main_Get_Max_Macro_ID()) > 0);
+
+            // Numbers go and come in XML-RPC's form under a culture with ',' decimals and a '−' minus sign.
+            CultureInfo.CurrentCulture = new CultureInfo("sv-SE");
+            Assert.Equal(7040000.0, Ok(m_Fldigi.Main_Inc_Frequency(-500.0)));
+            m_Fldigi.Main_Set_Squelch_Level(40.5);
+            Assert.Equal(40.5, Poll(m_Fldigi.Main_Get_Squelch_Level, l => l == 40.5));
         }
 
         [Fact]
@@ -88,6 +99,8 @@ namespace DRADAVAN.FLDIGI.Tests
             Assert.Equal("BPSK63", Ok(m_Fldigi.Modem_Get_Names())[Ok(m_Fldigi.Modem_Get_ID())]);
             Ok(m_Fldigi.Modem_Set_Carrier(1200));
             Assert.Equal(1200, Poll(m_Fldigi.Modem_Get_Carrier, c => c == 1200));
+            CultureInfo.CurrentCulture = new CultureInfo("sv-SE");
+            Assert.Equal(1100, Ok(m_Fldigi.Modem_Inc_Carrier(-100)));
         }
 
         [Fact]
@@ -191,6 +204,12 @@ namespace DRADAVAN.FLDIGI.Tests
             AssertError(FLDIGI_ErrorCategory.XML_RPC_ServerError, "XML-RPC--1");
             Assert.Equal("no.such_method: unknown method name", m_Fldigi.ErrorMessage);
 
+            m_Fldigi.SimulatedResponseFilename = Write("fault.xml", "<methodResponse><fault><value><struct><member><name>faultCode</name><value><int>4</int></value></member>"
+                + "<member><name>faultString</name><value>busy</value></member></struct></value></fault></methodResponse>");
+            Assert.Equal(string.Empty, m_Fldigi.Fldigi_Version_Struct());
+            AssertError(FLDIGI_ErrorCategory.XML_RPC_ServerError, "XML-RPC-4");
+
+            m_Fldigi.SimulatedResponseFilename = string.Empty;
             m_Fldigi.XmlRpcServerName = c_ClosedServer;
             m_Fldigi.Fldigi_Name();
             Assert.Equal((FLDIGI_ErrorCategory.NetworkError, 666), (m_Fldigi.ErrorCode, m_Fldigi.ErrorNumber));
