@@ -990,6 +990,11 @@ namespace DRADAVAN.FLDIGI
             XmlRpcAppendMethodCall(XmlQuery, theFunction);
 
             result = XmlRpcQueryServer(XmlQuery);
+            if (m_ErrorCategory == FLDIGI_ErrorCategory.OK)
+            {
+                // A fault response sets XML_RPC_ServerError.
+                XmlRpcGetResponseValue(result);
+            }
 
             return result;
         }
@@ -1634,11 +1639,6 @@ namespace DRADAVAN.FLDIGI
 		    string result;
 
             XmlResponse = XmlRpc_V_n("fldigi.version_struct");
-            if (m_ErrorCategory == FLDIGI_ErrorCategory.OK)
-            {
-                // A fault response sets XML_RPC_ServerError.
-                XmlRpcGetResponseValue(XmlResponse);
-            }
             if (m_ErrorCategory == FLDIGI_ErrorCategory.OK)
             {
                 C_Node = XmlResponse.SelectSingleNode("/methodResponse/params/param/value");
