@@ -165,7 +165,6 @@ namespace DRADAVAN.FLDIGI
         /// </summary>
         public static string Base64_Decode(string theBase64String)
         {
-            int ct;
             int i1;
             int i2;
 
@@ -192,7 +191,6 @@ namespace DRADAVAN.FLDIGI
 
                 // 2. Count the <CR>, <LF>, <ZeroChars> for array allocation
                 //    and to correctly set initial-index values
-                i = 0;
                 CR_Count = 0;
                 LF_Count = 0;
                 Z_Count = 0;
@@ -280,7 +278,6 @@ namespace DRADAVAN.FLDIGI
             XmlNodeList D_NodeList;
 
             XmlNode C_Node;
-            XmlNode D_Node;
             XmlNode T_Node;
 
             string FaultCode_Text;
@@ -418,7 +415,6 @@ namespace DRADAVAN.FLDIGI
         public XmlDocument XmlRpcQueryServer(XmlDocument theXmlQuery)
         {
             XmlDocument result;
-            int ErrorNumber;
             string FaultText;
             string Post, RawResponse;
             result = new XmlDocument();
@@ -465,7 +461,6 @@ namespace DRADAVAN.FLDIGI
                     // set empty so the response log and the steps below still have a value.
                     if (Post == string.Empty)
                     {
-		                Post = string.Empty;
 		                m_ErrorNumber = 3;
                         m_ErrorCategory = FLDIGI_ErrorCategory.DataError;
                         m_ErrorName = "Query String is Empty";
@@ -495,12 +490,11 @@ namespace DRADAVAN.FLDIGI
                     }
                     else
                     {
-                        ErrorNumber = m_ErrorNumber;
                         // Example fault text: "No Server Response: NetworkError - <exception
                         // message>".
                         FaultText = string.Format("{0}: {1} - {2}", m_ErrorName, m_ErrorCategory, m_ErrorMessage);
                         XmlRpcAppendDeclaration(result);
-                        XmlRpcAppendFaultResponse(result, ErrorNumber, FaultText);
+                        XmlRpcAppendFaultResponse(result, m_ErrorNumber, FaultText);
                     }
                 }
                 else
@@ -513,7 +507,6 @@ namespace DRADAVAN.FLDIGI
                     }
                     else
                     {
-                        Post = string.Empty;
                         m_ErrorNumber = 3;
                         m_ErrorCategory = FLDIGI_ErrorCategory.DataError;
                         m_ErrorName = "Simulated Response File Doesn't Exist";
@@ -664,7 +657,7 @@ namespace DRADAVAN.FLDIGI
             XmlNode E_Node_String;                  // C# 'string'
             XmlNode E_Node_Int;                     // C# 'int'
 
-            FaultCode_Value = (long) theFaultCode;
+            FaultCode_Value = theFaultCode;
             FaultString_Value = string.Format("{0}", theFaultMessage);
 
             // Add <methodResponse> - fault' - 'value' - 'struct'
@@ -961,15 +954,13 @@ namespace DRADAVAN.FLDIGI
         
         public void XmlRpc_n_V(string theFunction, XmlDocument theXmlMethodCall, XmlNode theArgument)
         {
-            XmlDocument XmlResponse;
-
             m_ErrorCategory = FLDIGI_ErrorCategory.OK;
 
             XmlRpcAppendDeclaration(theXmlMethodCall);
             XmlRpcAppendMethodCall(theXmlMethodCall, theFunction);
             XmlRpcAppendParamValue(theXmlMethodCall, theArgument);
 
-            XmlResponse = XmlRpcQueryServer(theXmlMethodCall);
+            XmlRpcQueryServer(theXmlMethodCall);
         }
 
         // (8.) <BASE_Type>.<methodName> (V)
@@ -1005,7 +996,6 @@ namespace DRADAVAN.FLDIGI
         public string[] XmlRpc_A_n(string theFunction)
         {
             string[] result;
-            string RawResponse;
 
             XmlDocument XmlQuery;
             XmlDocument XmlResponse;
@@ -1019,7 +1009,6 @@ namespace DRADAVAN.FLDIGI
             XmlRpcAppendMethodCall(XmlQuery, theFunction);
 
             XmlResponse = XmlRpcQueryServer(XmlQuery);
-            RawResponse = XmlResponse.OuterXml;
             
             if (m_ErrorCategory == FLDIGI_ErrorCategory.OK)
             {
@@ -1225,7 +1214,6 @@ namespace DRADAVAN.FLDIGI
         {
             string result;
 
-            string RawResponse;
             string EncodedArgument;
 
             XmlDocument XmlQuery;
@@ -1260,7 +1248,6 @@ namespace DRADAVAN.FLDIGI
         {
             string result;
 
-            string RawResponse;
             string EncodedArgument;
 
             XmlDocument XmlQuery;
