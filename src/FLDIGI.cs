@@ -176,8 +176,8 @@ namespace DRADAVAN.FLDIGI
             int Z_Count;        // Count of <ZeroChars>
             int NormalChar_Count;
 
-            byte[] BadCharacters;
-            int BadCharacters_Length;
+            byte[] DecodedBytes;
+            int DecodedBytes_Length;
 
             byte[] CorrectedBytes;
 
@@ -186,8 +186,8 @@ namespace DRADAVAN.FLDIGI
             try
             {
                 // 1. Decode from Base64 to byte[]
-                BadCharacters = Convert.FromBase64String(theBase64String);
-                BadCharacters_Length = BadCharacters.GetLength(0);
+                DecodedBytes = Convert.FromBase64String(theBase64String);
+                DecodedBytes_Length = DecodedBytes.GetLength(0);
 
                 // 2. Count the <CR>, <LF>, <ZeroChars> for array allocation
                 //    and to correctly set initial-index values
@@ -195,17 +195,17 @@ namespace DRADAVAN.FLDIGI
                 LF_Count = 0;
                 Z_Count = 0;
                 NormalChar_Count = 0;
-                for (i = 0; i < BadCharacters_Length; i++)
+                for (i = 0; i < DecodedBytes_Length; i++)
                 {
-                    if (BadCharacters[i] == 0)
+                    if (DecodedBytes[i] == 0)
                     {
                         Z_Count++;
                     }
-                    else if (BadCharacters[i] == 10)
+                    else if (DecodedBytes[i] == 10)
                     {
                         LF_Count++;
                     }
-                    else if (BadCharacters[i] == 13)
+                    else if (DecodedBytes[i] == 13)
                     {
                         CR_Count++;
                     }
@@ -230,9 +230,9 @@ namespace DRADAVAN.FLDIGI
                 // the CRs inserted so far (i2), minus the CR and NUL bytes skipped so far. For
                 // "A\r\nB" the LF at i1=2 writes CR at 2+0-1 = 1 and LF at 2+1-1 = 2, and 'B' at
                 // i1=3 lands at 3+1-1 = 3.
-                for (i1 = 0; i1 < BadCharacters_Length; i1++)
+                for (i1 = 0; i1 < DecodedBytes_Length; i1++)
                 {
-                    if (BadCharacters[i1] == 10)
+                    if (DecodedBytes[i1] == 10)
                     {
                         // The CR is written first and i2 is advanced before the LF, so the pair
                         // occupies two consecutive slots.
@@ -240,17 +240,17 @@ namespace DRADAVAN.FLDIGI
                         i2 = i2 + 1;
                         CorrectedBytes[i1 + i2 - CR_Count - Z_Count] = 10;
                     }
-                    else if (BadCharacters[i1] == 13)
+                    else if (DecodedBytes[i1] == 13)
                     {
                         CR_Count = CR_Count + 1;
                     }
-                    else if (BadCharacters[i1] == 0)
+                    else if (DecodedBytes[i1] == 0)
                     {
                         Z_Count = Z_Count + 1;
                     }
                     else
                     {
-                        CorrectedBytes[i1 + i2 - CR_Count - Z_Count] = BadCharacters[i1];
+                        CorrectedBytes[i1 + i2 - CR_Count - Z_Count] = DecodedBytes[i1];
                     }
                 }
 
@@ -275,22 +275,22 @@ namespace DRADAVAN.FLDIGI
         {
             XmlNode pNode;
 
-            XmlNodeList D_NodeList;
+            XmlNodeList Member_NodeList;
 
-            XmlNode C_Node;
-            XmlNode T_Node;
+            XmlNode Name_Node;
+            XmlNode Value_Node;
 
             string FaultCode_Text;
             string FaultString_Text;
             string Struct_Tag;
-            string Fault_Message;
+            string Response_Value;
 
             string result;
 
             FaultCode_Text = "";
             FaultString_Text = "";
             Struct_Tag = "";
-            Fault_Message = "";
+            Response_Value = "";
 
             try
             {
@@ -299,37 +299,37 @@ namespace DRADAVAN.FLDIGI
                 pNode = theXmlResponse.SelectSingleNode("/methodResponse/params");
                 if ( pNode != null )
                 {
-                    Fault_Message = pNode.InnerText;
+                    Response_Value = pNode.InnerText;
                 }
                 else
                 {
-                    D_NodeList = theXmlResponse.SelectNodes("/methodResponse/fault/value/struct/member");
-                    if (D_NodeList.Count > 0)
+                    Member_NodeList = theXmlResponse.SelectNodes("/methodResponse/fault/value/struct/member");
+                    if (Member_NodeList.Count > 0)
                     {
                         // Members can appear in any order; only faultCode and faultString are
                         // read, and other names are ignored.
-                        foreach (XmlElement D_Node0 in D_NodeList)
+                        foreach (XmlElement Member_Node in Member_NodeList)
                         {
-                            C_Node = D_Node0.SelectSingleNode("./name");
-                            // A member without a <name> child makes C_Node null and throws here,
+                            Name_Node = Member_Node.SelectSingleNode("./name");
+                            // A member without a <name> child makes Name_Node null and throws here,
                             // which ends up in the catch below.
-                            Struct_Tag = C_Node.InnerText;
+                            Struct_Tag = Name_Node.InnerText;
                             if (Struct_Tag == "faultCode")
                             {
-                                T_Node = D_Node0.SelectSingleNode("./value");
-                                FaultCode_Text = T_Node.InnerText;
+                                Value_Node = Member_Node.SelectSingleNode("./value");
+                                FaultCode_Text = Value_Node.InnerText;
                             }
                             if (Struct_Tag == "faultString")
                             {
-                                T_Node = D_Node0.SelectSingleNode("./value");
-                                FaultString_Text = T_Node.InnerText;
+                                Value_Node = Member_Node.SelectSingleNode("./value");
+                                FaultString_Text = Value_Node.InnerText;
                             }
                         }
                         m_ErrorCategory = FLDIGI_ErrorCategory.XML_RPC_ServerError;
                         // Example: faultCode 2 gives the ErrorName "XML-RPC-2".
                         m_ErrorName = string.Format("XML-RPC-{0}", FaultCode_Text);
                         m_ErrorMessage = FaultString_Text;
-                        Fault_Message = string.Empty;
+                        Response_Value = string.Empty;
                     }
                     else
                     {
@@ -337,15 +337,15 @@ namespace DRADAVAN.FLDIGI
                         m_ErrorCategory = FLDIGI_ErrorCategory.XML_RPC_ServerError;
                         m_ErrorName = string.Format("XML-RPC{0}", 8000);
                         m_ErrorMessage = "No Value or Error Information Present";
-                        Fault_Message = string.Empty;
+                        Response_Value = string.Empty;
                     }
                 }
             }
             catch ( Exception theException )
             {
-                Fault_Message = theException.Message;
+                Response_Value = theException.Message;
             }
-            result = Fault_Message;
+            result = Response_Value;
 
             return result;
         }
@@ -922,7 +922,7 @@ namespace DRADAVAN.FLDIGI
             //    and includes defining an auxiliary class to
             //    represent the data.
 
-            XmlNode U_Node;
+            XmlNode Value_Node;
             string result;
             XmlDocument XmlQuery;
             XmlDocument XmlResponse;
@@ -936,10 +936,10 @@ namespace DRADAVAN.FLDIGI
             XmlResponse = XmlRpcQueryServer(XmlQuery);
             if (m_ErrorCategory == FLDIGI_ErrorCategory.OK)
             {
-                U_Node = XmlResponse.SelectSingleNode("/methodResponse/params/param/value");
-                // If the reply is a fault, this path finds nothing and U_Node is null, which
+                Value_Node = XmlResponse.SelectSingleNode("/methodResponse/params/param/value");
+                // If the reply is a fault, this path finds nothing and Value_Node is null, which
                 // throws here instead of setting the error fields.
-                result = U_Node.OuterXml;
+                result = Value_Node.OuterXml;
             }
             else
             {
@@ -1621,15 +1621,15 @@ namespace DRADAVAN.FLDIGI
 	    {
 		    // Simply return the <struct> Node as raw XML -- suitable for any embedded struct
 
-		    XmlNode C_Node;
+		    XmlNode Value_Node;
             XmlDocument XmlResponse;
 		    string result;
 
             XmlResponse = XmlRpc_V_n("fldigi.version_struct");
             if (m_ErrorCategory == FLDIGI_ErrorCategory.OK)
             {
-                C_Node = XmlResponse.SelectSingleNode("/methodResponse/params/param/value");
-                result = C_Node.OuterXml;
+                Value_Node = XmlResponse.SelectSingleNode("/methodResponse/params/param/value");
+                result = Value_Node.OuterXml;
             }
             else
             {
